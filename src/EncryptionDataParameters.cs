@@ -1,0 +1,14 @@
+/// <summary>
+/// Constants for the client-side setup of encrypted messaging.
+/// </summary>
+public static class EncryptionDataParameters
+{
+    /// <summary>Key for encryption mode.</summary>
+    public const byte Mode = 0;
+
+    /// <summary>Key for first encryption keys secret.</summary>
+    public const byte Secret1 = 1;
+
+    /// <summary>Key for second encryption keys secret.</summary>
+    public const byte Secret2 = 2;
+}

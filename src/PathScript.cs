@@ -1,0 +1,53 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+public class PathScript : MonoBehaviour {
+
+	public List<Transform>path;
+	public Color rayColor = Color.red;
+	// Use this for initialization
+	void Start ()
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	/// <summary>
+	/// Draws only while selected. The children's hierarchy order is the route order, matching
+	/// AICarScript.GetPath.
+	/// </summary>
+	void OnDrawGizmosSelected()
+	{
+		Gizmos.color = rayColor;
+		Transform[] pathTransform = GetComponentsInChildren<Transform> ();
+		path = new List<Transform>();
+		foreach (Transform val in pathTransform)
+		{
+			if (val != transform)
+			{
+				path.Insert(path.Count, val);
+			}
+		}
+		for (int i = 0; i < path.Count; i++) 
+		{
+			Transform Position = path[i];
+			Vector3 curr = Position.position ;
+			// Each waypoint is joined to the previous one; no segment closes the loop from last to
+			// first.
+			if (i > 0)
+			{
+				Transform Previous = path[i - 1];
+			Vector3 prev = Previous.position ;
+			Gizmos.DrawLine(prev, curr);
+			Gizmos.DrawWireSphere(curr,0.9f);
+			}
+			if (i == 0)
+			{
+				Gizmos.DrawWireSphere(curr,0.9f);
+			}
+		}
+	}
+}

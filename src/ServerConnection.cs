@@ -1,0 +1,9 @@
+/// <summary>
+/// Members have implicit values 0 to 2 in declaration order.
+/// </summary>
+public enum ServerConnection
+{
+    MasterServer,
+    GameServer,
+    NameServer
+}
