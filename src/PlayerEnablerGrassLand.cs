@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// Sets up a networked car: the owner gets the camera, the controls and the join RPC, and remote
 /// copies are smoothed toward the synced pose.
 /// </summary>
-public class PlayerEnablerGrassLand : Photon.MonoBehaviour {
+public class PlayerEnablerGrassLand : Photon.MonoBehaviour, IPunObservable {
     
     public GameObject MainCamera;
     public PlayerCarScript playerCarScript;
@@ -150,7 +150,7 @@ public class PlayerEnablerGrassLand : Photon.MonoBehaviour {
     /// Only X, Z and yaw are synced; receivers keep their own height, pitch and roll. Read order
     /// must match write order.
     /// </summary>
-    void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+    public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.isWriting)
         {
