@@ -134,13 +134,13 @@ public class AICarScript : MonoBehaviour {
 		 currentSpeed = 2*22/7*WheelRL.radius * WheelRL.rpm * 60/ 1000;
 		currentSpeed = Mathf.Round(currentSpeed);
 		currentVelocity = gameObject.GetComponent<Rigidbody> ().velocity.magnitude;
-		// Halved above 15 m/s, times 5 between 5 and 10, times 8 up to 5. At exactly 0 no branch
-		// matches, so last frame's value stays.
+		// Halved above 15 m/s, as set from 10 to 15, times 5 between 5 and 10, times 8 up to 5. At
+		// exactly 0 no branch matches, so last frame's value stays.
 		if (currentVelocity > 15.0f)
 		{
 			maxSteer = tempSteer / 2 ;
 		}
-		else if (currentVelocity >= 10.0f && currentSpeed <= 15.0f)
+		else if (currentVelocity >= 10.0f && currentVelocity <= 15.0f)
 		{
 			maxSteer = tempSteer;
 		}

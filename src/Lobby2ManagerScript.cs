@@ -688,11 +688,12 @@ public class Lobby2ManagerScript : MonoBehaviour {
 		audio.PlayOneShot (BriefCaseSound);	
 		
 		if (NameStartingPanel.text.Equals (string.Empty)) {
-			// Only an empty field is saved as a Guest name. Any typed name is not stored here.
+			// An empty field is saved as a Guest name with a number.
 			PlayerPrefs.SetString ("MainMenuName", "Guest" + Random.Range (1, 90));
 		} 
 		
 		else {
+			PlayerPrefs.SetString ("MainMenuName", NameStartingPanel.text);
 		}
 		
 		NamePanel.SetActive (false);

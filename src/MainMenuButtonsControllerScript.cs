@@ -194,9 +194,7 @@ public class MainMenuButtonsControllerScript : MonoBehaviour {
 		
 		PlayerNameContainer.SetActive (true);
 		TopScoreContainer.SetActive (true);
-		// This reads the "TopScore" key, while Start and Update read "HighScore". Update
-		// overwrites this text on the next frame.
-		topScoreText.text = "High Score: " + PlayerPrefs.GetInt("TopScore", 0);
+		topScoreText.text = "High Score: " + PlayerPrefs.GetInt("HighScore", 0);
 		
 		
 		GettingNamePanel.SetActive(false);
