@@ -132,6 +132,16 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public Component GetComponent(Type type)
+        {
+            return components.FirstOrDefault(type.IsInstanceOfType);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public T[] GetComponentsInChildren<T>()
         {
             return transform.Tree().Select(t => t.gameObject).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
