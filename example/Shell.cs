@@ -178,7 +178,7 @@ public class Shell
     }
 
     /// <summary>An object of the scene, active or not, by name or by a path such as Parent/Child.</summary>
-    static GameObject Find(string path)
+    public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
         GameObject found = Engine.Objects
