@@ -76,10 +76,10 @@ public class Shell
                 Input.Release(Key(w[1]));
                 return true;
             case "press/2":
-                foreach (IPointerDownHandler h in Find(w[1]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+                foreach (IPointerDownHandler h in Shown(w[1]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
                 return true;
             case "lift/2":
-                foreach (IPointerUpHandler h in Find(w[1]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
+                foreach (IPointerUpHandler h in Shown(w[1]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
                 return true;
             case "wait/2":
                 Frames((int)Math.Round(Float(w[1]) / Engine.Step));
@@ -186,6 +186,13 @@ public class Shell
             .OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (found == null) throw new CommandException("no object named " + path);
         return found;
+    }
+
+    static GameObject Shown(string path)
+    {
+        GameObject g = Find(path);
+        if (!g.activeInHierarchy) throw new CommandException(path + " is hidden");
+        return g;
     }
 
     static GameObject Up(GameObject g, int steps)
