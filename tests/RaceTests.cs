@@ -184,7 +184,7 @@ public class RaceTests
         Assert.Equal(1, ai.currentPathObj);
         Assert.InRange(ai.CurrentPathDecidingCounter, 1, 3);
         Assert.Equal(25, ai.maxSteer);
-        play.Run("set AICar2 Rigidbody.velocity 0,0,12", "set AICar2/WheelRL WheelCollider.rpm 500", "frames 1");
+        play.Run("set AICar2/WheelRL WheelCollider.rpm 500", "set AICar2 Rigidbody.velocity 0,0,12");
         Assert.Equal(5, ai.maxSteer);
     }
 
