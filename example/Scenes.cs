@@ -171,6 +171,13 @@ public static class Scenes
         lobby.LP.Timer = Text<Text>("Timer", loading);
         lobby.LP.LoadingText = Ui("LoadingText", loading);
 
+        // Shown while the race loads, so it counts in running time.
+        GameObject waiting = named["LoadingObject"] = Ui("LoadingObject", canvas);
+        var wait = waiting.AddComponent<WaitingPanelScript>();
+        wait.LoadingTime = 5;
+        wait.Timer = Text<Text>("Timer", waiting);
+        wait.LoadingText = Ui("LoadingText", waiting);
+
         GameObject row = Engine.Prefab(Ui("Row_Room", null));
         lobby.Row_Room = row.AddComponent<Row_Room_Container_Script>();
         lobby.Row_Room.Number = Text<Text>("Number", row);
@@ -192,14 +199,7 @@ public static class Scenes
         GameObject hud = Ui("Hud", null, true, typeof(Canvas));
         var named = Named(hud);
         var controller = Obj("GrassLandGameController").AddComponent<GrassLandGameController>();
-        GameObject settingUp = named["SettingUpTheGamePanel"] = Ui("SettingUpTheGamePanel", hud, false);
-        if (multiPlayer)
-        {
-            var waiting = settingUp.AddComponent<WaitingPanelScript>();
-            waiting.LoadingTime = 90;
-            waiting.Timer = Text<Text>("Timer", settingUp);
-            waiting.LoadingText = Ui("LoadingText", settingUp);
-        }
+        named["SettingUpTheGamePanel"] = Ui("SettingUpTheGamePanel", hud, false);
         named["RaceStartPanel"] = Ui("RaceStartPanel", hud, false);
         named["StartTimmer"] = Ui("StartTimmer", named["RaceStartPanel"], true, typeof(Text));
         named["DuringGameTimerObject"] = Ui("DuringGameTimerObject", hud, false);

@@ -125,9 +125,13 @@ public class LobbyTests
     {
         using var play = Lobby();
         play.Run("click CreateRoomLobbyButton", "click CreateRoomPanelButton", "frames 1");
-        play.Get<LoadingPanel>("LoadingPanel").LoadingTime = 1;
-        play.Run("wait 1.1");
+        play.Get<LoadingPanel>("LoadingPanel").LoadingTime = 2;
+        play.Run("wait 1");
+        Assert.Equal("1", play.Text("LoadingPanel/Timer"));
+        Assert.False(play.Active("LoadingObject"));
+        play.Run("wait 1");
         Assert.True(play.Active("SinglePlayerModePanel"));
+        Assert.True(play.Active("LoadingObject"));
         Assert.Contains("scene GrassLandScene", play.Run("wait 0.6"));
         Assert.False(MultiPlayerSceneFlag.multiPlayerFlag);
         Assert.Null(PhotonNetwork.room);
