@@ -126,10 +126,19 @@ public static class Scenes
         upgrades.NotEnoughCoins = Ui("NotEnoughCoins", named["Upgrades_Menu"], false);
         Fill(upgrades, named["Upgrades_Menu"], named);
 
-        var resolution = Obj("ResolutionGuiAdjustment", canvas).AddComponent<ResolutionGuiAdjustmentScript>();
-        resolution.GuiObjects = containers.ToArray();
-        resolution.YpositionsFourRatioThree = new float[] { 300, 250, 200 };
-        resolution.YpositionsThreeRatioTwo = new float[] { 320, 270, 220 };
+        Adjuster(typeof(ResolutionGuiAdjustmentScript), canvas, containers.ToArray(), new float[] { 300, 250, 200 }, new float[] { 320, 270, 220 });
+    }
+
+    /// <summary>
+    /// A resolution adjuster of its scene: each of the four classes holds the same three fields,
+    /// the objects it places and their heights on 4:3 and 3:2 screens.
+    /// </summary>
+    static void Adjuster(Type type, GameObject parent, RectTransform[] gui, float[] fourRatioThree, float[] threeRatioTwo)
+    {
+        Component adjuster = Obj(type.Name, parent).AddComponent(type);
+        type.GetField("GuiObjects").SetValue(adjuster, gui);
+        type.GetField("YpositionsFourRatioThree").SetValue(adjuster, fourRatioThree);
+        type.GetField("YpositionsThreeRatioTwo").SetValue(adjuster, threeRatioTwo);
     }
 
     static GameObject LoadingPanel(GameObject canvas)
@@ -186,10 +195,7 @@ public static class Scenes
         lobby.Row_Room.Status = Text<Text>("Status", row);
         Fill(lobby, canvas, named);
 
-        var resolution = Obj("LobbyResolutionGuiAdjustment", canvas).AddComponent<LobbyResolutionGuiAdjustment>();
-        resolution.GuiObjects = new[] { (RectTransform)named["RoomsListPanel"].transform };
-        resolution.YpositionsFourRatioThree = new float[] { 100 };
-        resolution.YpositionsThreeRatioTwo = new float[] { 120 };
+        Adjuster(typeof(LobbyResolutionGuiAdjustment), canvas, new[] { (RectTransform)named["RoomsListPanel"].transform }, new float[] { 100 }, new float[] { 120 });
     }
 
     /// <summary>What both race scenes hold: the ground, the controller, the HUD, the end line and the touch buttons.</summary>
@@ -225,22 +231,8 @@ public static class Scenes
         Obj("EndLine", at: new Vector3(0, 1, 200), scale: new Vector3(80, 4, 1), components: new[] { typeof(BoxCollider), typeof(EndLineScript) });
         Obj("MultiPlayerSceneFlag", components: typeof(MultiPlayerSceneFlag));
 
-        RectTransform[] gui = { (RectTransform)named["GameScore"].transform, (RectTransform)named["GameCoins"].transform };
-        float[] fourRatioThree = { 300, 260 }, threeRatioTwo = { 320, 280 };
-        if (multiPlayer)
-        {
-            var resolution = Obj("GrassLandMultiPlayerResolutionGuiAdjustment").AddComponent<GrassLandMultiPlayerResolutionGuiAdjustment>();
-            resolution.GuiObjects = gui;
-            resolution.YpositionsFourRatioThree = fourRatioThree;
-            resolution.YpositionsThreeRatioTwo = threeRatioTwo;
-        }
-        else
-        {
-            var resolution = Obj("GrassLandResolutionGuiAdjustment").AddComponent<GrassLandResolutionGuiAdjustment>();
-            resolution.GuiObjects = gui;
-            resolution.YpositionsFourRatioThree = fourRatioThree;
-            resolution.YpositionsThreeRatioTwo = threeRatioTwo;
-        }
+        Adjuster(multiPlayer ? typeof(GrassLandMultiPlayerResolutionGuiAdjustment) : typeof(GrassLandResolutionGuiAdjustment), null,
+            new[] { (RectTransform)named["GameScore"].transform, (RectTransform)named["GameCoins"].transform }, new float[] { 300, 260 }, new float[] { 320, 280 });
         return named;
     }
 
