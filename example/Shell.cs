@@ -58,12 +58,6 @@ public class Shell
             case "click/3":
                 Click(w[1], w.Length == 3 ? Number(w[2]) : 1);
                 return true;
-            case "type/2":
-            case "type/3":
-            case "type/4":
-            case "type/5":
-                Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
-                return true;
             case "key/2":
                 Input.Press(Key(w[1]));
                 Engine.Frame();
@@ -135,6 +129,11 @@ public class Shell
                     return true;
                 }
                 break;
+        }
+        if (w[0] == "type" && w.Length >= 2)
+        {
+            Find(w[1]).GetComponent<InputField>().text = w.Length == 2 ? "" : line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)[2];
+            return true;
         }
         if (w[0] == "peer" && w.Length >= 4 && w[1] == "rpc")
         {
