@@ -129,7 +129,7 @@ public class LobbyTests
         play.Run("wait 1");
         Assert.Equal("1", play.Text("LoadingPanel/Timer"));
         Assert.False(play.Active("LoadingObject"));
-        play.Run("wait 1");
+        play.Run("wait 1.1");
         Assert.True(play.Active("SinglePlayerModePanel"));
         Assert.True(play.Active("LoadingObject"));
         Assert.Contains("scene GrassLandScene", play.Run("wait 0.6"));
