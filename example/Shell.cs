@@ -31,6 +31,8 @@ public class Shell
         string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         string scene = Engine.SceneName;
         if (words.Length == 0) return "";
+        // As in the engine, scripts that became active start before the next input reaches them.
+        if (new[] { "click", "type", "key", "press", "lift", "touch", "crash", "set" }.Contains(words[0])) Engine.StartPending();
         try
         {
             if (Do(words, line, output)) Engine.Frame();

@@ -78,14 +78,7 @@ namespace UnityEngine
             Time.time = (float)clock;
             Input.NextFrame();
             FrameStarted?.Invoke();
-            foreach (MonoBehaviour b in Running())
-            {
-                if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
-                {
-                    b.started = true;
-                    Message(b, "Start");
-                }
-            }
+            StartPending();
             if (Time.timeScale > 0) Send("FixedUpdate");
             Send("Update");
             foreach (Coroutine c in coroutines.ToList())
@@ -102,6 +95,19 @@ namespace UnityEngine
                 string scene = pendingScene;
                 pendingScene = null;
                 Load(scene);
+            }
+        }
+
+        /// <summary>Start for each enabled behaviour on an active object that has not started yet.</summary>
+        public static void StartPending()
+        {
+            foreach (MonoBehaviour b in Running())
+            {
+                if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
+                {
+                    b.started = true;
+                    Message(b, "Start");
+                }
             }
         }
 
