@@ -187,12 +187,13 @@ public static class Scenes
         wait.Timer = Text<Text>("Timer", waiting);
         wait.LoadingText = Ui("LoadingText", waiting);
 
-        GameObject row = Engine.Prefab(Ui("Row_Room", null));
+        GameObject row = Ui("Row_Room", null);
         lobby.Row_Room = row.AddComponent<Row_Room_Container_Script>();
         lobby.Row_Room.Number = Text<Text>("Number", row);
         lobby.Row_Room.Name = Text<Text>("Name", row);
         lobby.Row_Room.Players = Text<Text>("Players", row);
         lobby.Row_Room.Status = Text<Text>("Status", row);
+        Engine.Prefab(row);
         Fill(lobby, canvas, named);
 
         Adjuster(typeof(LobbyResolutionGuiAdjustment), canvas, new[] { (RectTransform)named["RoomsListPanel"].transform }, new float[] { 100 }, new float[] { 120 });
