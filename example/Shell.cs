@@ -98,7 +98,7 @@ public class Shell
                 Screen.height = Number(w[2]);
                 return true;
             case "show/2":
-                Show(Find(w[1]), output);
+                foreach (GameObject g in FindAll(w[1])) Show(g, output);
                 return false;
             case "prefs/1":
                 foreach (var pair in PlayerPrefs.All()) output.WriteLine(pair.Key + " = " + pair.Value);
@@ -181,11 +181,17 @@ public class Shell
     /// <summary>An object of the scene, active or not, by name or by a path such as Parent/Child.</summary>
     public static GameObject Find(string path)
     {
+        return FindAll(path).First();
+    }
+
+    /// <summary>Every object at the path, active ones first.</summary>
+    static GameObject[] FindAll(string path)
+    {
         string[] names = path.Split('/');
-        GameObject found = Engine.Objects
+        GameObject[] found = Engine.Objects
             .Where(g => Enumerable.Range(0, names.Length).All(i => Up(g, names.Length - 1 - i)?.name == names[i]))
-            .OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
-        if (found == null) throw new CommandException("no object named " + path);
+            .OrderBy(g => g.activeInHierarchy ? 0 : 1).ToArray();
+        if (found.Length == 0) throw new CommandException("no object named " + path);
         return found;
     }
 
