@@ -85,6 +85,8 @@ public class Shell
                 return false;
             case "touch/3":
             case "crash/3":
+                // Contacts come from the physics step, which does not run while time is frozen.
+                if (Time.timeScale == 0) throw new CommandException("no contact: time is frozen");
                 if (!Engine.Touch(Find(w[1]), Find(w[2]), w[0] == "crash"))
                 {
                     throw new CommandException("no contact: each needs an enabled collider on an active object");
