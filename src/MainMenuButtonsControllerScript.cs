@@ -160,9 +160,10 @@ public class MainMenuButtonsControllerScript : MonoBehaviour {
 		}
 		
 		// Delete Player Prefs
-		if (Input.GetKeyDown (KeyCode.R)) {			
+		if (Input.GetKeyDown (KeyCode.R) && !GettingNamePanel.activeSelf) {			
 			
 			// The R key wipes all saved prefs, including name, coins, high score and selected car.
+			// It does nothing while the name panel is up, where an R is part of a typed name.
 			PlayerPrefs.DeleteAll();
 
 		}

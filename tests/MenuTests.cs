@@ -35,7 +35,10 @@ public class MenuTests
     public void KeysAddCoinsWipeTheSaveAndQuitAndTheSelectedCarIsShown()
     {
         using var play = new Play("MainMenu", ("SelectedCar", 2));
-        play.Run("key C", "click CheatCoins");
+        // An R typed into the name on the name panel wipes nothing.
+        play.Run("key R");
+        Assert.Equal(2, PlayerPrefs.GetInt("SelectedCar"));
+        play.Run("click EnterButtonClick", "key C", "click CheatCoins");
         Assert.Equal(2000, PlayerPrefs.GetInt("TotalCoins"));
         Assert.True(play.Active("CarsCollectionMainPage/RivalCar2"));
         Assert.False(play.Active("CarsCollectionMainPage/RivalCar1"));
