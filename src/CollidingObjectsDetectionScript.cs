@@ -101,7 +101,8 @@ public class CollidingObjectsDetectionScript : MonoBehaviour
 
     /// <summary>
     /// Adds 500 torque and 250 top speed for NitroTime (maxTorque 200 becomes 700). On expiry it
-    /// restores the values captured at the start, held in locals, not in the poison fields.
+    /// restores the values captured at the start, held in locals; while poisoned, it puts them in
+    /// the poison fields, for the poison to restore when it ends.
     /// </summary>
     IEnumerator NitroEnabled()
     {
@@ -114,6 +115,12 @@ public class CollidingObjectsDetectionScript : MonoBehaviour
         gameObject.GetComponent<PlayerCarScript>().topSpeed = tempTopSpeed + 250;
         yield return new WaitForSeconds(NitroTime);
         carNitro.SetActive(false);
+        if (PoisonedFlag)
+        {
+            this.tempTorque = tempTorque;
+            this.tempTopSpeed = tempTopSpeed;
+            yield break;
+        }
         gameObject.GetComponent<PlayerCarScript>().maxTorque = tempTorque;
         gameObject.GetComponent<PlayerCarScript>().WheelRL.motorTorque = tempTorque;
         gameObject.GetComponent<PlayerCarScript>().WheelRR.motorTorque = tempTorque;
@@ -220,9 +227,9 @@ public class CollidingObjectsDetectionScript : MonoBehaviour
             GameObject.Find("GrassLandGameController").GetComponent<GrassLandGameController>().DuringGameScore = GameObject.Find("GrassLandGameController").GetComponent<GrassLandGameController>().DuringGameScore + 50;
             Debug.Log("Nitro collided");
             StartCoroutine("NitroObjectDisable", collider.gameObject);
-            // The nitro pickup is consumed and scored even while poisoned, but no boost is applied
-            // then.
-            if (PoisonedFlag == false)
+            // The nitro pickup is consumed and scored even while poisoned or boosted, but no boost
+            // is applied then.
+            if (PoisonedFlag == false && carNitro.activeSelf == false)
             {
                 StartCoroutine("NitroEnabled");
             }

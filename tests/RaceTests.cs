@@ -127,6 +127,19 @@ public class RaceTests
     }
 
     [Fact]
+    public void APoisonDuringANitroLeavesNoBoostBehind()
+    {
+        using var play = Race();
+        PlayerCarScript car = Player(play);
+        float torque = car.maxTorque, top = car.topSpeed;
+        play.Run("touch PlayerCarObject NitroPickup", "touch PlayerCarObject PoisonBoxPickup", "wait 10.1");
+        Assert.Equal(30, car.maxTorque);
+        play.Run("wait 5");
+        Assert.Equal(torque, car.maxTorque);
+        Assert.Equal(top, car.topSpeed);
+    }
+
+    [Fact]
     public void ThePunchFliesForwardPoisonsAnUnshieldedCarAndIsGone()
     {
         using var play = Race();
