@@ -19,6 +19,7 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 	public int difficultyValue;
 	public bool RivalCarMegaPunchFlag;
 	public bool PoisonedFlag;
+	private float tempTorque, tempTopSpeed;
 
 	void Start () {
 		PoisonedFlag = false;
@@ -66,16 +67,16 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 	}
 	/// <summary>
 	/// Caps torque at 30 and top speed at 100 for PoisonGasTime, then restores the values saved
-	/// here.
+	/// here, in fields that a nitro ending meanwhile sets.
 	/// </summary>
 	IEnumerator PoisonGasEnabled() {
 			PoisonGas.SetActive (true);
 			explosion.Play ();
-			float tempTorque = gameObject.GetComponent<AICarScript>().maxTorque;
+			tempTorque = gameObject.GetComponent<AICarScript>().maxTorque;
 			gameObject.GetComponent<AICarScript>().maxTorque = 30f;
 			gameObject.GetComponent<AICarScript> ().WheelRL.motorTorque = 30f;
 			gameObject.GetComponent<AICarScript> ().WheelRR.motorTorque = 30f;
-			float tempTopSpeed = gameObject.GetComponent<AICarScript>().topSpeed;
+			tempTopSpeed = gameObject.GetComponent<AICarScript>().topSpeed;
 			gameObject.GetComponent<AICarScript>().topSpeed = 100f;
 			yield return new WaitForSeconds (PoisonGasTime);
 			PoisonGas.SetActive (false);
@@ -89,7 +90,8 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 
 
 	/// <summary>
-	/// Adds 500 torque and 250 top speed for NitroTime, then restores the saved values.
+	/// Adds 500 torque and 250 top speed for NitroTime, then restores the saved values, or while
+	/// poisoned hands them to the poison to restore.
 	/// </summary>
 	IEnumerator NitroEnabled() {
 			carNitro.SetActive(true);
@@ -101,6 +103,11 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 			gameObject.GetComponent<AICarScript>().topSpeed = tempTopSpeed + 250f;
 			yield return new WaitForSeconds (NitroTime);
 			carNitro.SetActive(false);
+			if (PoisonedFlag) {
+				this.tempTorque = tempTorque;
+				this.tempTopSpeed = tempTopSpeed;
+				yield break;
+			}
 			gameObject.GetComponent<AICarScript>().maxTorque = tempTorque;
 			gameObject.GetComponent<AICarScript>().WheelRL.motorTorque = tempTorque;
 			gameObject.GetComponent<AICarScript>().WheelRR.motorTorque = tempTorque;

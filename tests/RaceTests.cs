@@ -137,6 +137,18 @@ public class RaceTests
         play.Run("wait 5");
         Assert.Equal(torque, car.maxTorque);
         Assert.Equal(top, car.topSpeed);
+
+        // The pickups are back; a rival takes them the same way.
+        var ai = play.Get<AICarScript>("AICar2");
+        play.Get<RivalCarCollidingObjectsDetectionScript>("AICar2").NitroTime = 10;
+        play.Run("wait 15");
+        torque = ai.maxTorque;
+        top = ai.topSpeed;
+        play.Run("touch AICar2 NitroPickup", "touch AICar2 PoisonBoxPickup", "wait 10.1");
+        Assert.Equal(30, ai.maxTorque);
+        play.Run("wait 5");
+        Assert.Equal(torque, ai.maxTorque);
+        Assert.Equal(top, ai.topSpeed);
     }
 
     [Fact]
