@@ -166,8 +166,9 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 			Debug.Log("Nitro collided");
 			Destroy (collider.gameObject);
 			// While poisoned, nitro would save the slowed values and restore them later. That
-			// would undo the end of the poison, so the pickup is used up with no effect.
-			if (PoisonedFlag == false) {
+			// would undo the end of the poison, so the pickup is used up with no effect. Likewise
+			// during a boost, whose values a second nitro would restore last.
+			if (PoisonedFlag == false && carNitro.activeSelf == false) {
 				StartCoroutine("NitroEnabled");
 			}
 		}
