@@ -475,8 +475,10 @@ public class Lobby2ManagerScript : MonoBehaviour {
 				MultiPlayerSceneFlag.multiPlayerFlag = true;
 				
 				// Buffered via server, so clients that join late or out of order still receive the
-				// load.
-				pv.RPC("LoadMultiPlayerLevel", PhotonTargets.AllBufferedViaServer);
+				// load. Only the master client sends it, so that each client loads the race once.
+				if (PhotonNetwork.isMasterClient) {
+					pv.RPC("LoadMultiPlayerLevel", PhotonTargets.AllBufferedViaServer);
+				}
 			}
 			
 			LoadLevelFlag = true;

@@ -146,6 +146,13 @@ public class LobbyTests
         Assert.Equal(30, play.Get<LoadingPanel>("LoadingPanel").LoadingTime);
         Assert.Contains("scene GrassLandMultiPlayerScene", play.Run("wait 30.1"));
         Assert.False(PhotonNetwork.GetRoomList().Single().open);
+        PhotonNetwork.Disconnect();
+
+        // In a room another player made, the race loads when that master client says so.
+        using var joiner = Lobby();
+        joiner.Run("server room Theirs 1", "key F", "click JoinRoomClick", "frames 1");
+        Assert.DoesNotContain("scene", joiner.Run("wait 30.1"));
+        Assert.Contains("scene GrassLandMultiPlayerScene", joiner.Run("peer rpc 1 LoadMultiPlayerLevel", "frames 1"));
     }
 
     [Fact]

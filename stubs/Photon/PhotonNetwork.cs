@@ -25,6 +25,12 @@ public static class PhotonNetwork
         Engine.FrameStarted += Dispatch;
     }
 
+    /// <summary>The room's first player still in it.</summary>
+    public static bool isMasterClient
+    {
+        get { return room != null && room.players[0] == player; }
+    }
+
     public static PhotonPlayer[] playerList
     {
         get { return room == null ? new PhotonPlayer[0] : room.players.ToArray(); }
