@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Drives one car through four WheelColliders, with the rear wheels powered and the front wheels
-/// steered; input comes from the keyboard in FixedUpdate or from the static PointerTracker buttons.
+/// steered; input comes from the keyboard in Update or from the static PointerTracker buttons.
 /// </summary>
 public class PlayerCarScript : MonoBehaviour
 {
@@ -154,6 +154,83 @@ public class PlayerCarScript : MonoBehaviour
 
     void Update()
     {
+        // This code is for watch the input on keyboard. It is read here, every frame, as a key
+        // pressed or released in a frame without a physics step would be missed in FixedUpdate.
+
+        if (Input.GetKeyDown(KeyCode.W))
+        {
+            EngineSoundBoostFlag = true;
+            audioEngine.Play();
+            movementFlag = true;
+        }
+        
+        // Releasing a key clears both motor and brake torque, so the car then coasts freely.
+        if (Input.GetKeyUp(KeyCode.W))
+        {
+            EngineSoundBoostFlag = false;
+
+            movementFlag = false;
+            WheelRL.motorTorque = 0;
+            WheelRR.motorTorque = 0;
+
+            WheelRL.brakeTorque = 0;
+            WheelRR.brakeTorque = 0;
+
+            
+        }
+
+        if (Input.GetKeyDown(KeyCode.S))
+        {
+            BrakeSoundBoostFlag = true;
+            audioSkid.Play();
+
+            breakingFlag = true;
+
+        }
+
+        // Releasing the brake also ends reversing; the next brake press has to wait the full delay
+        // again.
+        if (Input.GetKeyUp(KeyCode.S))
+        {
+            BrakeSoundBoostFlag = false;
+            audioSkid.Stop();
+
+            breakingFlag = false;
+            breakingMesh.material = idleBreakLight;
+
+            WheelRL.motorTorque = 0;
+            WheelRR.motorTorque = 0;
+
+            WheelRL.brakeTorque = 0;
+            WheelRR.brakeTorque = 0;
+
+            reversing = false;
+        }
+
+        if (Input.GetKeyDown(KeyCode.A))
+        {
+            leftSteerFlag = true;
+
+        }
+
+        if (Input.GetKeyUp(KeyCode.A))
+        {
+            leftSteerFlag = false;
+
+        }
+
+        if (Input.GetKeyDown(KeyCode.D))
+        {
+            rightSteerFlag = true;
+
+        }
+
+        if (Input.GetKeyUp(KeyCode.D))
+        {
+            rightSteerFlag = false;
+
+        }
+
         if (MultiPlayerSceneFlag.multiPlayerFlag == true)
         {
             // eulerAngles.z is always in the range 0 to 360, so the negative checks below never
@@ -343,83 +420,6 @@ public class PlayerCarScript : MonoBehaviour
             }
 
         }
-
-        // This code is for watch the input on keyboard
-
-        if (Input.GetKeyDown(KeyCode.W))
-        {
-            EngineSoundBoostFlag = true;
-            audioEngine.Play();
-            movementFlag = true;
-        }
-        
-        // Releasing a key clears both motor and brake torque, so the car then coasts freely.
-        if (Input.GetKeyUp(KeyCode.W))
-        {
-            EngineSoundBoostFlag = false;
-
-            movementFlag = false;
-            WheelRL.motorTorque = 0;
-            WheelRR.motorTorque = 0;
-
-            WheelRL.brakeTorque = 0;
-            WheelRR.brakeTorque = 0;
-
-            
-        }
-
-        if (Input.GetKeyDown(KeyCode.S))
-        {
-            BrakeSoundBoostFlag = true;
-            audioSkid.Play();
-
-            breakingFlag = true;
-
-        }
-
-        // Releasing the brake also ends reversing; the next brake press has to wait the full delay
-        // again.
-        if (Input.GetKeyUp(KeyCode.S))
-        {
-            BrakeSoundBoostFlag = false;
-            audioSkid.Stop();
-
-            breakingFlag = false;
-            breakingMesh.material = idleBreakLight;
-
-            WheelRL.motorTorque = 0;
-            WheelRR.motorTorque = 0;
-
-            WheelRL.brakeTorque = 0;
-            WheelRR.brakeTorque = 0;
-
-            reversing = false;
-        }
-
-        if (Input.GetKeyDown(KeyCode.A))
-        {
-            leftSteerFlag = true;
-
-        }
-
-        if (Input.GetKeyUp(KeyCode.A))
-        {
-            leftSteerFlag = false;
-
-        }
-
-        if (Input.GetKeyDown(KeyCode.D))
-        {
-            rightSteerFlag = true;
-
-        }
-
-        if (Input.GetKeyUp(KeyCode.D))
-        {
-            rightSteerFlag = false;
-
-        }
-
     }
 
     //In androind or iOS device to control the car we need some interactive functipn which are take input from sreen we created them with the help of button

@@ -59,6 +59,11 @@ public class RaceTests
         play.Run("release S");
         Assert.Equal("idleBreakLight", car.breakingMesh.material.name);
 
+        // A key let go while paused, when no physics step runs, still stops the car.
+        play.Run("hold W", "click PauseButtonCLick", "release W", "click ResumeButtonClick", "frames 1");
+        Assert.False(car.movementFlag);
+        Assert.Equal(0, car.WheelRL.motorTorque);
+
         play.Run("press LeftArrow");
         Assert.Equal(-30, car.WheelFL.steerAngle);
         play.Run("set PlayerCarObject Rigidbody.velocity 0,0,20", "frames 1");
