@@ -120,6 +120,11 @@ public class CarController : MonoBehaviour
             FR.brakeTorque = BrakeValue;
 
         }
+        if (Input.GetKeyUp(KeyCode.S))
+        {
+            FL.brakeTorque = 0;
+            FR.brakeTorque = 0;
+        }
 
         //Left
 

@@ -349,6 +349,8 @@ public class RaceTests
         play.Run("release D", "release RightArrow");
         Assert.Equal(0, car.FR.steerAngle);
         Assert.Equal(0, car.FrontLeftTire.transform.eulerAngles.y, 2);
+        play.Run("release S");
+        Assert.Equal(0, car.FR.brakeTorque);
 
         car.OnBrakeDown();
         car.OnLeftArrowDown();
