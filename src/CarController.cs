@@ -114,6 +114,11 @@ public class CarController : MonoBehaviour
             BR.motorTorque = ForwardAccelarationSpeed;
 
         }
+        if (Input.GetKeyUp(KeyCode.W))
+        {
+            BL.motorTorque = 0;
+            BR.motorTorque = 0;
+        }
         if (Input.GetKeyDown(KeyCode.S))
         {
             FL.brakeTorque = BrakeValue;

@@ -349,8 +349,9 @@ public class RaceTests
         play.Run("release D", "release RightArrow");
         Assert.Equal(0, car.FR.steerAngle);
         Assert.Equal(0, car.FrontLeftTire.transform.eulerAngles.y, 2);
-        play.Run("release S");
+        play.Run("release S", "release W");
         Assert.Equal(0, car.FR.brakeTorque);
+        Assert.Equal(0, car.BR.motorTorque);
 
         car.OnBrakeDown();
         car.OnLeftArrowDown();
