@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
-/// Drives a four-wheeled car. Keys are read in FixedUpdate, and the public Down/Up method pairs
-/// serve on-screen buttons.
+/// Drives a four-wheeled car. Key presses are read in Update, so that none is missed in a frame
+/// without a physics step, and the public Down/Up method pairs serve on-screen buttons.
 /// </summary>
 public class CarController : MonoBehaviour
 {
@@ -37,6 +37,62 @@ public class CarController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.W))
+        {
+
+
+            // Clear the rear brake first so it does not hold back the drive torque.
+            BL.brakeTorque = 0;
+            BR.brakeTorque = 0;
+
+            BL.motorTorque = ForwardAccelarationSpeed;
+            BR.motorTorque = ForwardAccelarationSpeed;
+
+        }
+        if (Input.GetKeyUp(KeyCode.W))
+        {
+            BL.motorTorque = 0;
+            BR.motorTorque = 0;
+        }
+        if (Input.GetKeyDown(KeyCode.S))
+        {
+            FL.brakeTorque = BrakeValue;
+            FR.brakeTorque = BrakeValue;
+
+        }
+        if (Input.GetKeyUp(KeyCode.S))
+        {
+            FL.brakeTorque = 0;
+            FR.brakeTorque = 0;
+        }
+
+        //Left
+
+        if (Input.GetKeyDown(KeyCode.A))
+        {
+
+            FL.steerAngle = LeftSteeringSpeed;
+            FR.steerAngle = LeftSteeringSpeed;
+        }
+        if (Input.GetKeyUp(KeyCode.A))
+        {
+            FL.steerAngle = 0;
+            FR.steerAngle = 0;
+        }
+
+        //Right
+
+        if (Input.GetKeyDown(KeyCode.D))
+        {
+
+            FL.steerAngle = RightSteeringSpeed;
+            FR.steerAngle = RightSteeringSpeed;
+        }
+        if (Input.GetKeyUp(KeyCode.D))
+        {
+            FL.steerAngle = 0;
+            FR.steerAngle = 0;
+        }
     }
     public void OnLeftArrowDown()
     {
@@ -102,63 +158,6 @@ public class CarController : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (Input.GetKeyDown(KeyCode.W))
-        {
-
-
-            // Clear the rear brake first so it does not hold back the drive torque.
-            BL.brakeTorque = 0;
-            BR.brakeTorque = 0;
-
-            BL.motorTorque = ForwardAccelarationSpeed;
-            BR.motorTorque = ForwardAccelarationSpeed;
-
-        }
-        if (Input.GetKeyUp(KeyCode.W))
-        {
-            BL.motorTorque = 0;
-            BR.motorTorque = 0;
-        }
-        if (Input.GetKeyDown(KeyCode.S))
-        {
-            FL.brakeTorque = BrakeValue;
-            FR.brakeTorque = BrakeValue;
-
-        }
-        if (Input.GetKeyUp(KeyCode.S))
-        {
-            FL.brakeTorque = 0;
-            FR.brakeTorque = 0;
-        }
-
-        //Left
-
-        if (Input.GetKeyDown(KeyCode.A))
-        {
-
-            FL.steerAngle = LeftSteeringSpeed;
-            FR.steerAngle = LeftSteeringSpeed;
-        }
-        if (Input.GetKeyUp(KeyCode.A))
-        {
-            FL.steerAngle = 0;
-            FR.steerAngle = 0;
-        }
-
-        //Right
-
-        if (Input.GetKeyDown(KeyCode.D))
-        {
-
-            FL.steerAngle = RightSteeringSpeed;
-            FR.steerAngle = RightSteeringSpeed;
-        }
-        if (Input.GetKeyUp(KeyCode.D))
-        {
-            FL.steerAngle = 0;
-            FR.steerAngle = 0;
-        }
-     
         // The arrow keys only turn the visible front tires 30 degrees. The colliders steer from A
         // and D.
         if (Input.GetKey(KeyCode.RightArrow))

@@ -346,7 +346,9 @@ public class RaceTests
         play.Run("hold RightArrow", "hold UpArrow");
         Assert.Equal(30, car.FrontLeftTire.transform.eulerAngles.y, 2);
         Assert.Equal(10, car.BackLeftTire.transform.eulerAngles.x, 2);
-        play.Run("release D", "release RightArrow");
+        // D is let go while paused, when no physics step runs, past the half second after GO
+        // in which the game sets time running each frame.
+        play.Run("wait 0.5", "click PauseButtonCLick", "release D", "click ResumeButtonClick", "release RightArrow");
         Assert.Equal(0, car.FR.steerAngle);
         Assert.Equal(0, car.FrontLeftTire.transform.eulerAngles.y, 2);
         play.Run("release S", "release W");
