@@ -21,6 +21,7 @@ public class CarController : MonoBehaviour
     public GameObject BackLeftTire;
 
     public int TireRotation;
+    private float FrontTireSpin;
     public float LeftSteeringSpeed;
     public float RightSteeringSpeed;
     public float ForwardAccelarationSpeed;
@@ -158,25 +159,25 @@ public class CarController : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // The arrow keys only turn the visible front tires 30 degrees. The colliders steer from A
-        // and D.
+        // The arrow keys only turn the visible front tires 30 degrees on the car's body, keeping
+        // their spin. The colliders steer from A and D.
         if (Input.GetKey(KeyCode.RightArrow))
         {
-            FrontRightTire. transform.rotation = Quaternion.Euler(new Vector3(0, 30,0));
-            FrontLeftTire.transform.rotation =Quaternion.Euler(new Vector3(0, 30,0));
+            FrontRightTire. transform.localRotation = Quaternion.Euler(new Vector3(FrontTireSpin, 30,0));
+            FrontLeftTire.transform.localRotation =Quaternion.Euler(new Vector3(FrontTireSpin, 30,0));
 
         }
        else if (Input.GetKey(KeyCode.LeftArrow))
         {
 
-            FrontRightTire.transform.rotation = Quaternion.Euler(new Vector3(0, -30,0));
-            FrontLeftTire.transform.rotation = Quaternion.Euler(new Vector3(0, -30,0));
+            FrontRightTire.transform.localRotation = Quaternion.Euler(new Vector3(FrontTireSpin, -30,0));
+            FrontLeftTire.transform.localRotation = Quaternion.Euler(new Vector3(FrontTireSpin, -30,0));
 
         }
         else
         {
-            FrontRightTire.transform.rotation = Quaternion.Euler(new Vector3(0, 0,0));
-            FrontLeftTire.transform.rotation = Quaternion.Euler(new Vector3(0, 0,0));
+            FrontRightTire.transform.localRotation = Quaternion.Euler(new Vector3(FrontTireSpin, 0,0));
+            FrontLeftTire.transform.localRotation = Quaternion.Euler(new Vector3(FrontTireSpin, 0,0));
         }
 
 
@@ -188,6 +189,7 @@ public class CarController : MonoBehaviour
         { 
             // Adds TireRotation degrees about X per physics step. At the default 0.02 s step, 10
             // gives 500 degrees a second.
+            FrontTireSpin = FrontTireSpin + TireRotation;
             FrontRightTire.transform.Rotate(new Vector3(TireRotation,0,0));
             FrontLeftTire.transform.Rotate(new Vector3(TireRotation,0,0));
             BackRightTire.transform.Rotate(new Vector3(TireRotation,0, 0));

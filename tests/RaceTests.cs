@@ -343,14 +343,18 @@ public class RaceTests
         Assert.Equal(500, car.BL.motorTorque);
         Assert.Equal(1000, car.FL.brakeTorque);
         Assert.Equal(30, car.FR.steerAngle);
-        play.Run("hold RightArrow", "hold UpArrow");
+        play.Run("hold RightArrow", "hold UpArrow", "frames 1", "release UpArrow");
         Assert.Equal(30, car.FrontLeftTire.transform.eulerAngles.y, 2);
-        Assert.Equal(10, car.BackLeftTire.transform.eulerAngles.x, 2);
+        Assert.Equal(20, car.BackLeftTire.transform.eulerAngles.x, 2);
+        // The front tires keep their spin and turn with the car's body.
+        play.Run("set Car Transform.eulerAngles 0,90,0");
+        Assert.Equal(20, car.FrontLeftTire.transform.eulerAngles.x, 2);
+        Assert.Equal(120, car.FrontLeftTire.transform.eulerAngles.y, 2);
         // D is let go while paused, when no physics step runs, past the half second after GO
         // in which the game sets time running each frame.
         play.Run("wait 0.5", "click PauseButtonCLick", "release D", "click ResumeButtonClick", "release RightArrow");
         Assert.Equal(0, car.FR.steerAngle);
-        Assert.Equal(0, car.FrontLeftTire.transform.eulerAngles.y, 2);
+        Assert.Equal(0, car.FrontLeftTire.transform.localEulerAngles.y, 2);
         play.Run("release S", "release W");
         Assert.Equal(0, car.FR.brakeTorque);
         Assert.Equal(0, car.BR.motorTorque);
