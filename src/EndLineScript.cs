@@ -100,8 +100,8 @@ public class EndLineScript : MonoBehaviour
             
         }
         // Clearing RaceStartedFlag first means AI cars later taking 3rd or 4th do not trigger game
-        // over again.
-        if (collider.gameObject.tag == "Player")
+        // over again. As with AI cars, a player already placed takes no second place.
+        if (collider.gameObject.tag == "Player" && collider.gameObject.GetComponent<PlayerCarScript>().CarPosition == 0)
         {
             Debug.Log("Player Finished");
             GameObject.Find("GrassLandGameController").GetComponent<GrassLandGameController>().RaceStartedFlag = false;

@@ -303,6 +303,19 @@ public class RaceTests
     }
 
     [Fact]
+    public void ACarTouchingTheLineTwiceTakesOnePlace()
+    {
+        using var play = Race();
+        GameObject car = Shell.Find("PlayerCarObject"), line = Shell.Find("EndLine");
+        // Two of the car's colliders meet the line in one physics step.
+        Engine.Touch(car, line, false);
+        Engine.Touch(car, line, false);
+        Engine.Touch(Shell.Find("AICar1"), line, false);
+        Assert.Equal(1, Player(play).CarPosition);
+        Assert.Equal(2, play.Get<AICarScript>("AICar1").CarPosition);
+    }
+
+    [Fact]
     public void AFourthPlaceIsALoss()
     {
         using var play = Race();
