@@ -255,8 +255,9 @@ public class PlayerCarScript : MonoBehaviour
             }
         }
 
-        // A roll between 45 and 180 degrees snaps the car upright and drops it to height 0.3,
-        // keeping its heading.
+        // A roll between 45 and 180 degrees either way snaps the car upright and drops it to
+        // height 0.3, keeping its heading. eulerAngles.z runs from 0 to 360, so a left roll shows
+        // up between 180 and 315.
         if (transform.rotation.eulerAngles.z > 45)
         {
             if (transform.rotation.eulerAngles.z < 180)
@@ -266,9 +267,9 @@ public class PlayerCarScript : MonoBehaviour
             }
         }
 
-        if (transform.rotation.eulerAngles.z < -45)
+        if (transform.rotation.eulerAngles.z < 315)
         {
-            if (transform.rotation.eulerAngles.z > -180)
+            if (transform.rotation.eulerAngles.z > 180)
             {
                 transform.position = new Vector3(transform.position.x, 0.3f, transform.position.z);
                 transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0);

@@ -83,11 +83,13 @@ public class RaceTests
         Assert.Equal(300 + 1000, car.decellarationSpeed);
     }
 
-    [Fact]
-    public void ARolledCarIsSetUpright()
+    [Theory]
+    [InlineData(90)]
+    [InlineData(-90)]
+    public void ARolledCarIsSetUpright(int roll)
     {
         using var play = Race();
-        play.Run("set PlayerCarObject Transform.eulerAngles 0,30,90");
+        play.Run("set PlayerCarObject Transform.eulerAngles 0,30," + roll);
         Transform car = Shell.Find("PlayerCarObject").transform;
         Assert.Equal(0, car.eulerAngles.z, 3);
         Assert.Equal(30, car.eulerAngles.y, 3);
