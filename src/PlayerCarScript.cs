@@ -233,8 +233,8 @@ public class PlayerCarScript : MonoBehaviour
 
         if (MultiPlayerSceneFlag.multiPlayerFlag == true)
         {
-            // eulerAngles.z is always in the range 0 to 360, so the negative checks below never
-            // pass; a left roll shows up as a value near 360.
+            // A tilt of 6 to 45 degrees either way is set straight. eulerAngles.z is always in the
+            // range 0 to 360, so a left tilt shows up between 315 and 354.
             if (transform.rotation.eulerAngles.z > 6)
             {
                 if (transform.rotation.eulerAngles.z < 45)
@@ -245,9 +245,9 @@ public class PlayerCarScript : MonoBehaviour
             }
 
            
-            if (transform.rotation.eulerAngles.z < -6)
+            if (transform.rotation.eulerAngles.z < 354)
             {
-                if (transform.rotation.eulerAngles.z > -45)
+                if (transform.rotation.eulerAngles.z > 315)
                 {
                     transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
                     transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0);
