@@ -605,10 +605,10 @@ public class Lobby2ManagerScript : MonoBehaviour {
 	public void CreateRoom() {
 		
 		// The name comes from only 14 values (1 to 14), so it can clash with an existing room, and
-		// creation then fails.
+		// creation then fails. Like every room, it holds four players at most.
 		string roomName = "Room" + Random.Range (1, 15);		
 		
-		PhotonNetwork.CreateRoom (roomName);
+		PhotonNetwork.CreateRoom (roomName, new RoomOptions () { isVisible = true, maxPlayers = 4 }, TypedLobby.Default);
 		
 	}
 	

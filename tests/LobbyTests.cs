@@ -103,6 +103,11 @@ public class LobbyTests
         Assert.True(other.Active("LobbyPanel"));
         other.Run("click CreateRoomLobbyButton", "type RoomNameField", "click CreateRoomPanelButton");
         Assert.Matches("^Room[0-9]+$", PhotonNetwork.room.name);
+        PhotonNetwork.Disconnect();
+
+        using var quick = Lobby();
+        quick.Run("click CreateRoom", "frames 1");
+        Assert.Equal(4, PhotonNetwork.room.maxPlayers);
     }
 
     [Theory]
