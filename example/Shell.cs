@@ -124,7 +124,7 @@ public class Shell
                 return true;
             case "peer/2":
                 if (w[1] != "join") throw Usage(line);
-                if (!PhotonNetwork.Server.PeerJoin()) throw new CommandException("this client is in no room");
+                if (!PhotonNetwork.Server.PeerJoin()) throw new CommandException("this client is in no room, or it is closed or full");
                 return true;
             case "peer/6":
                 if (w[1] == "spawn")

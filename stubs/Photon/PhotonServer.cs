@@ -46,12 +46,10 @@ public class PhotonServer
         Rooms.Add(room);
     }
 
-    /// <summary>Another player enters this client's room.</summary>
+    /// <summary>Another player enters this client's room, unless it is closed or full.</summary>
     public bool PeerJoin()
     {
-        if (PhotonNetwork.room == null) return false;
-        PhotonNetwork.room.players.Add(NewPeer());
-        return true;
+        return PhotonNetwork.room != null && Join(PhotonNetwork.room.name, NewPeer()) != null;
     }
 
     PhotonPlayer NewPeer()
