@@ -11,9 +11,8 @@ public class MegaPunchHitMovingScript : MonoBehaviour {
 	
 	void FixedUpdate () {	
 	
-		// Translate works in local space by default, so passing transform.forward can bend the
-		// path once the object is rotated.
-		transform.Translate (transform.forward * 70 * Time.deltaTime);
+		// Translate works in local space by default, so its own forward is Vector3.forward.
+		transform.Translate (Vector3.forward * 70 * Time.deltaTime);
 		
 	}
 	

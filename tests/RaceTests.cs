@@ -162,13 +162,15 @@ public class RaceTests
     public void ThePunchFliesForwardPoisonsAnUnshieldedCarAndIsGone()
     {
         using var play = Race();
-        play.Run("touch PlayerCarObject MegaPunchPickup");
+        // The car is turned to face +x, where the punch flies too.
+        play.Run("touch PlayerCarObject MegaPunchPickup", "set PlayerCarObject Transform.eulerAngles 0,90,0");
         Assert.True(play.Active("MegaPunch"));
         play.Run("press MegaPunch", "lift MegaPunch");
         Assert.False(play.Active("MegaPunch"));
         Transform hit = Shell.Find("MegaPunchHit").transform;
         play.Run("wait 1");
-        Assert.True(hit.position.z > 60);
+        Assert.True(hit.position.x > 60);
+        Assert.Equal(0, hit.position.z, 0);
 
         play.Run("touch AICar1 MegaPunchHit");
         Assert.Equal(30, play.Get<AICarScript>("AICar1").maxTorque);
