@@ -153,8 +153,9 @@ public class MainMenuButtonsControllerScript : MonoBehaviour {
 		}
 		
 		// Add Coins
-		if (Input.GetKeyDown (KeyCode.C)) {			
-			// The C key adds 1000 coins to TotalCoins.
+		if (Input.GetKeyDown (KeyCode.C) && !GettingNamePanel.activeSelf) {			
+			// The C key adds 1000 coins to TotalCoins, but not on the name panel, where a C is
+			// part of a typed name.
 			PlayerPrefs.SetInt("TotalCoins" , PlayerPrefs.GetInt("TotalCoins" , 0) + 1000);	
 			
 		}
