@@ -83,7 +83,9 @@ public class PlayerEnablerGrassLand : Photon.MonoBehaviour, IPunObservable {
         {
             gameObject.GetComponentInParent<Transform>().gameObject.name = "NetworkPlayer";
             // Remote cars are never simulated locally; the coroutine moves them toward the last
-            // received pose.
+            // received pose, which is the spawn pose until the first one arrives.
+            position = transform.position;
+            rotation = transform.rotation;
             StartCoroutine("Alive");
         }
     }
