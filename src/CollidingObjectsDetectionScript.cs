@@ -128,8 +128,8 @@ public class CollidingObjectsDetectionScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The shield is a single flag with no count. Whichever shield timer ends first switches it
-    /// off.
+    /// The shield is a single flag with no count. A new shield stops the running timer, so the
+    /// last one picked up switches it off.
     /// </summary>
     IEnumerator ShieldEnabled()
     {
@@ -241,6 +241,7 @@ public class CollidingObjectsDetectionScript : MonoBehaviour
             GameObject.Find("GrassLandGameController").GetComponent<GrassLandGameController>().DuringGameScore = GameObject.Find("GrassLandGameController").GetComponent<GrassLandGameController>().DuringGameScore + 50;
             Debug.Log("Shield collided");
             StartCoroutine("ShieldObjectDisable", collider.gameObject);
+            StopCoroutine("ShieldEnabled");
             StartCoroutine("ShieldEnabled");
         }
 

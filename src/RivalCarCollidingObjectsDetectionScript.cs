@@ -175,6 +175,8 @@ public class RivalCarCollidingObjectsDetectionScript : MonoBehaviour {
 		if (collider.tag == "Shield") {
 			Debug.Log("Shield collided");
 			Destroy (collider.gameObject);
+			// A shield still running is stopped first, so that its end does not cut this one short.
+			StopCoroutine("ShieldEnabled");
 			StartCoroutine("ShieldEnabled");
 		}
 		if (collider.tag == "MegaPunch") {

@@ -198,12 +198,17 @@ namespace UnityEngine
             return true;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name = null)
         {
-            var c = new Coroutine { owner = owner, routine = routine };
+            var c = new Coroutine { owner = owner, routine = routine, name = name };
             coroutines.Add(c);
             Advance(c);
             return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, string name)
+        {
+            coroutines.RemoveAll(c => c.owner == owner && c.name == name);
         }
 
         static void Advance(Coroutine c)
@@ -260,6 +265,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string name;
         internal int frame;
         internal float wakeAt;
     }

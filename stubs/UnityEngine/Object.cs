@@ -223,7 +223,13 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             object[] args = value == null ? new object[0] : new[] { value };
-            return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, args.Length).Invoke(this, args));
+            return Engine.StartCoroutine(this, (IEnumerator)Engine.Method(GetType(), methodName, args.Length).Invoke(this, args), methodName);
+        }
+
+        /// <summary>Stops the coroutines that this behaviour started by that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopCoroutines(this, methodName);
         }
 
         internal override Component Copy()
