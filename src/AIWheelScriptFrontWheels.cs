@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class AIWheelScriptFrontWheels : MonoBehaviour {
 	public WheelCollider myWheelCollider;
+	private float spinAngle;
 	// Use this for initialization
 	void Start () {
 	
@@ -10,9 +11,11 @@ public class AIWheelScriptFrontWheels : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Yaw follows the collider's steer angle. z is reset to 0 every frame, so subtracting it
-		// leaves just steerAngle.
-		transform.localEulerAngles = new Vector3 (myWheelCollider.rpm / 60  * 360 * Time.deltaTime , myWheelCollider.steerAngle - transform.localEulerAngles.z , 0);
+		// The spin adds up the degrees turned each frame, as the rear wheels' Rotate does, and yaw
+		// follows the collider's steer angle. Read back, the angles flip once the spin passes 90,
+		// so both are set from their own values.
+		spinAngle = spinAngle + myWheelCollider.rpm / 60  * 360 * Time.deltaTime;
+		transform.localEulerAngles = new Vector3 (spinAngle , myWheelCollider.steerAngle , 0);
 		RaycastHit hit;
 		Vector3 wheelPoint;
 		// Ray down radius plus suspension. On a hit, the mesh centre sits one radius above
