@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine;
 /// <summary>
 /// Has no members, so attaching it changes nothing at runtime.
 /// </summary>
