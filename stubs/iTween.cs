@@ -11,7 +11,6 @@ public class iTween : MonoBehaviour
     float time, elapsed;
     Vector3 fromPosition, ownScale;
     Quaternion ownRotation;
-    bool begun;
 
     /// <summary>Moves the object from where it is to the position over the time.</summary>
     public static void MoveTo(GameObject target, Vector3 position, float time)
