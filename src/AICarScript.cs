@@ -188,32 +188,32 @@ public class AICarScript : MonoBehaviour {
 			pathGroup = GameObject.Find ("Path_Track").transform;
 		Transform[] pathTransform = pathGroup.GetComponentsInChildren<Transform> ();
 		path = new List<Transform>();
-		foreach (Transform val in pathTransform)
+		foreach (Transform waypoint in pathTransform)
 		{
-			if (val != pathGroup.transform)
+			if (waypoint != pathGroup.transform)
 			{
-				path.Insert(path.Count, val);
+				path.Insert(path.Count, waypoint);
 			}
 		}
 		pathGroup = GameObject.Find ("Path_Track2").transform;
 		pathTransform = pathGroup.GetComponentsInChildren<Transform> ();
 		path2 = new List<Transform>();
-		foreach (Transform val in pathTransform)
+		foreach (Transform waypoint in pathTransform)
 		{
-			if (val != pathGroup.transform)
+			if (waypoint != pathGroup.transform)
 			{
-				path2.Insert(path2.Count, val);
+				path2.Insert(path2.Count, waypoint);
 			}
 		}
 
 		pathGroup = GameObject.Find ("Path_Track3").transform;
 		pathTransform = pathGroup.GetComponentsInChildren<Transform> ();
 		path3 = new List<Transform>();
-		foreach (Transform val in pathTransform)
+		foreach (Transform waypoint in pathTransform)
 		{
-			if (val != pathGroup.transform)
+			if (waypoint != pathGroup.transform)
 			{
-				path3.Insert(path3.Count, val);
+				path3.Insert(path3.Count, waypoint);
 			}
 		}
 	}

@@ -24,11 +24,11 @@ public class PathScript : MonoBehaviour {
 		Gizmos.color = rayColor;
 		Transform[] pathTransform = GetComponentsInChildren<Transform> ();
 		path = new List<Transform>();
-		foreach (Transform val in pathTransform)
+		foreach (Transform waypoint in pathTransform)
 		{
-			if (val != transform)
+			if (waypoint != transform)
 			{
-				path.Insert(path.Count, val);
+				path.Insert(path.Count, waypoint);
 			}
 		}
 		for (int i = 0; i < path.Count; i++) 
