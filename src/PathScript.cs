@@ -33,14 +33,12 @@ public class PathScript : MonoBehaviour {
 		}
 		for (int i = 0; i < path.Count; i++) 
 		{
-			Transform Position = path[i];
-			Vector3 curr = Position.position ;
+			Vector3 curr = path[i].position ;
 			// Each waypoint is joined to the previous one; no segment closes the loop from last to
 			// first.
 			if (i > 0)
 			{
-				Transform Previous = path[i - 1];
-			Vector3 prev = Previous.position ;
+			Vector3 prev = path[i - 1].position ;
 			Gizmos.DrawLine(prev, curr);
 			Gizmos.DrawWireSphere(curr,0.9f);
 			}
