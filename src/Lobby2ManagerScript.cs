@@ -630,14 +630,14 @@ public class Lobby2ManagerScript : MonoBehaviour {
 		
 		audio.PlayOneShot (BriefCaseSound);
 		
-		string RM;
+		string roomName;
 		
 		if (RoomNameField.text.Equals(string.Empty)) {
 			// An empty field gives a random name from Room1 to Room89. A name clash ends in
 			// OnPhotonCreateRoomFailed.
-			RM = "Room" + Random.Range (1, 90);
+			roomName = "Room" + Random.Range (1, 90);
 		} else {
-			RM = RoomNameField.text;
+			roomName = RoomNameField.text;
 		}
 		
 		RoomOptions options = new RoomOptions (){
@@ -645,7 +645,7 @@ public class Lobby2ManagerScript : MonoBehaviour {
 			maxPlayers = 4
 		};
 		
-		PhotonNetwork.CreateRoom (RM, options, TypedLobby.Default);
+		PhotonNetwork.CreateRoom (roomName, options, TypedLobby.Default);
 		
 		
 		CreateRoomPanel.SetActive (false);
