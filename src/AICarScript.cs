@@ -35,7 +35,7 @@ public class AICarScript : MonoBehaviour {
 	public float frontSensorStartPoint;
 	public float frontSensorSideDistance;
 	public float frontSensorsAngle;
-	private int flag;
+	private int sensorHits;
 	public float avoidSpeed ;
 	public bool reversing;
 	public float reversingCounter;
@@ -164,9 +164,9 @@ public class AICarScript : MonoBehaviour {
 		{
 			avoidSpeed = tempAvoidSpeed;
 		}
-		// flag still holds last frame's sensor hits. While it is nonzero, path steering is
+		// sensorHits still holds last frame's count. While it is nonzero, path steering is
 		// skipped, so the avoidance angle persists.
-		if (flag == 0) 
+		if (sensorHits == 0) 
 		{
 			GetSteer ();
 		}
@@ -301,7 +301,7 @@ public class AICarScript : MonoBehaviour {
 
 	/// <summary>
 	/// res sums the avoidance direction: hits on the right subtract (steer left), hits on the left
-	/// add. flag counts the hits.
+	/// add. sensorHits counts the hits.
 	/// </summary>
 	void Sensors()
 	{
@@ -316,7 +316,7 @@ public class AICarScript : MonoBehaviour {
 			sensorLength = 0;
 			sidewaySensorsLength = 0;
 		}
-		flag = 0;
+		sensorHits = 0;
 		RaycastHit hit;
 		float res = 0;
 		Vector3 leftAngle = Quaternion.AngleAxis(frontSensorsAngle,transform.up)*transform.forward;
@@ -339,7 +339,7 @@ public class AICarScript : MonoBehaviour {
 				    && hit.transform.tag != "MegaPunch"
 				    )
 				{
-					flag ++;
+					sensorHits ++;
 					if (reversing == false) 
 					{
 						WheelRL.brakeTorque = decellarationSpeed;
@@ -349,7 +349,7 @@ public class AICarScript : MonoBehaviour {
 					Debug.Log ("Red");
 				}
 			}
-			else if (flag == 0 )
+			else if (sensorHits == 0 )
 			{
 				WheelRL.brakeTorque = 0;
 				WheelRR.brakeTorque = 0;
@@ -380,7 +380,7 @@ public class AICarScript : MonoBehaviour {
 			    && hit.transform.tag != "MegaPunch"
 			    )
 			{
-				flag ++;
+				sensorHits ++;
 				res = res - 1;
 				Debug.Log("Avoiding + Right Sensor");
 				Debug.DrawLine(Pos,hit.point,Color.red);
@@ -397,7 +397,7 @@ public class AICarScript : MonoBehaviour {
 			    )
 			{
 				res = res - 0.5f;
-				flag ++;
+				sensorHits ++;
 
 				Debug.DrawLine(Pos,hit.point,Color.red);
 				Debug.Log("Avoiding + Angle Sensor");
@@ -416,7 +416,7 @@ public class AICarScript : MonoBehaviour {
 			    && hit.transform.tag != "MegaPunch"
 			    )
 			{
-				flag ++;
+				sensorHits ++;
 				res = res + 1;
 				Debug.DrawLine(Pos,hit.point,Color.red);
 				Debug.Log("AvoidingLeft Angle Sensor -> " + hit.transform.tag );
@@ -431,7 +431,7 @@ public class AICarScript : MonoBehaviour {
 			    && hit.transform.tag != "MegaPunch"
 			    )
 			{
-				flag ++;
+				sensorHits ++;
 				res = res + 0.5f;
 				Debug.DrawLine(Pos,hit.point,Color.red);
 				Debug.Log("Avoiding + Left Angle Sensor -> " + hit.transform.tag);
@@ -450,7 +450,7 @@ public class AICarScript : MonoBehaviour {
 			    && hit.transform.tag != "MegaPunch"
 			    )
 			{
-				flag ++;
+				sensorHits ++;
 				res = res - 0.5f;
 				Debug.DrawLine(transform.position,hit.point,Color.red);
 
@@ -468,7 +468,7 @@ public class AICarScript : MonoBehaviour {
 			    && hit.transform.tag != "MegaPunch"
 			    )
 			{
-				flag ++;
+				sensorHits ++;
 				res = res + 0.5f;
 
 				Debug.DrawLine(transform.position,hit.point,Color.red);
@@ -478,8 +478,8 @@ public class AICarScript : MonoBehaviour {
 		}
 		Pos = new Vector3 (transform.position.x, transform.position.y+RayOriginateHeight, transform.position.z );
 		Pos = Pos + transform.forward * frontSensorStartPoint;
-		// This chooses a side from the hit normal's world x but does not raise flag, so it only
-		// steers if another sensor also hit.
+		// This chooses a side from the hit normal's world x but does not raise sensorHits, so it
+		// only steers if another sensor also hit.
 		if (res == 0)
 		{
 			if (Physics.Raycast(Pos,transform.forward,out hit, sensorLength*1.5f) == true)
@@ -548,7 +548,7 @@ public class AICarScript : MonoBehaviour {
 				}
 			}
 		}
-		if( flag != 0)
+		if( sensorHits != 0)
 		{
 			AvoidSteer (res);
 		}
