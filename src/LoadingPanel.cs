@@ -7,25 +7,25 @@ public class LoadingPanel : MonoBehaviour {
     public GameObject LoadingText;
     public Text Timer;
     public float SceneStartTime;
-    int n, m;
+    int elapsedSeconds, countedSeconds;
     void Start()
     {
         SceneStartTime = Time.time;
-        n = 0;
-        m = 0;
+        elapsedSeconds = 0;
+        countedSeconds = 0;
     }
     void Update()
     {
         // Whole seconds since the scene started; the label drops by one each time this number
         // changes.
-        n = (int)(Time.time - SceneStartTime);
-        if (m != n)
+        elapsedSeconds = (int)(Time.time - SceneStartTime);
+        if (countedSeconds != elapsedSeconds)
         {
             // There is no lower bound, so the count goes negative if the panel stays up past
             // LoadingTime seconds.
             LoadingTime = LoadingTime - 1;
             Timer.text = "" + LoadingTime;
-            m = n;
+            countedSeconds = elapsedSeconds;
         }
     }
 }

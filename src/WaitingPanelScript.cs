@@ -8,30 +8,30 @@ public class WaitingPanelScript : MonoBehaviour {
     public Text Timer;
 
     public float SceneStartTime;
-    int n, m;
+    int elapsedSeconds, countedSeconds;
 
 
     // Use this for initialization
     void Start ()
     {
         SceneStartTime = Time.time;
-        n = 0;
-        m = 0;
+        elapsedSeconds = 0;
+        countedSeconds = 0;
     }
 
     // Update is called once per frame
     void Update ()
     {
-        n = ((int)(Time.time - SceneStartTime));
+        elapsedSeconds = ((int)(Time.time - SceneStartTime));
 
         // True once each time the count of elapsed whole seconds changes, so LoadingTime drops by
         // one per second.
-        if (m != n)
+        if (countedSeconds != elapsedSeconds)
         {
             LoadingTime = LoadingTime - 1;
             Timer.text = "" + LoadingTime;
 
-            m = n;
+            countedSeconds = elapsedSeconds;
         }
 
         // Turns 4 degrees per frame, so spin speed follows frame rate.
