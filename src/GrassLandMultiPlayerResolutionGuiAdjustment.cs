@@ -27,7 +27,7 @@ public class GrassLandMultiPlayerResolutionGuiAdjustment : MonoBehaviour {
 
 	void Update () {
 		if (ResizeFlag) {
-			currentResolution = (float)Screen.width / (float)Screen.height;
+			currentResolution = (float)Screen.width / Screen.height;
 
 			// Brackets 4:3 (1024/768 ≈ 1.333). It doesn't overlap the 3:2 band, so at most one
 			// table applies per frame.

@@ -24,7 +24,7 @@ public class GrassLandResolutionGuiAdjustment : MonoBehaviour {
 
 	void Update () {
 		if (ResizeFlag) {
-			currentResolution = (float)Screen.width / (float)Screen.height;
+			currentResolution = (float)Screen.width / Screen.height;
 			
 			if((currentResolution>= 1.32)&&(currentResolution<= 1.34))
 			{

@@ -26,7 +26,7 @@ public class ResolutionGuiAdjustmentScript : MonoBehaviour {
 	{
 
 		
-		currentResolution =(float)Screen.width /(float)Screen.height;
+		currentResolution =(float)Screen.width /Screen.height;
 		// Only aspect ratios near 4:3 (about 1.333) or 3:2 (1.5) move anything; any other screen
 		// shape leaves the GUI positions as they are.
 		if (currentResolution >= 1.32 && currentResolution <= 1.34)
