@@ -513,7 +513,7 @@ public class Lobby2ManagerScript : MonoBehaviour {
 			{
 				RoomInfo info = rooms[i];
 				
-				Row_Room_Container_Script element = Instantiate (Row_Room) as Row_Room_Container_Script;
+				Row_Room_Container_Script element = Instantiate (Row_Room);
 				
 				string number = string.Empty + (i+1);
 				string name = info.name;
@@ -569,7 +569,7 @@ public class Lobby2ManagerScript : MonoBehaviour {
 			{
 				RoomInfo info = rooms[i];
 				
-				Row_Room_Container_Script element = Instantiate (Row_Room) as Row_Room_Container_Script;
+				Row_Room_Container_Script element = Instantiate (Row_Room);
 				
 				string number = string.Empty + (i+1);
 				string name = info.name;
