@@ -65,7 +65,7 @@ public static class Scenes
                     g = named[field.Name] = Obj(field.Name, parent);
                 }
                 object value = field.FieldType == typeof(GameObject) ? g
-                    : (object)g.GetComponent(field.FieldType) ?? g.AddComponent(field.FieldType);
+                    : g.GetComponent(field.FieldType) ?? g.AddComponent(field.FieldType);
                 field.SetValue(script, value);
             }
         }
