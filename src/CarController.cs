@@ -197,10 +197,10 @@ public class CarController : MonoBehaviour
         }
         else
         {
-            FrontRightTire.transform.Rotate(new Vector3(0, 0,0));
-            FrontLeftTire.transform.Rotate(new Vector3(0,0,0));
-            BackRightTire.transform.Rotate(new Vector3(0,0,0));
-            BackLeftTire.transform.Rotate(new Vector3(0, 0,0));
+            FrontRightTire.transform.Rotate(Vector3.zero);
+            FrontLeftTire.transform.Rotate(Vector3.zero);
+            BackRightTire.transform.Rotate(Vector3.zero);
+            BackLeftTire.transform.Rotate(Vector3.zero);
         }
    
 

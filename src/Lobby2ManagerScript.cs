@@ -532,7 +532,7 @@ public class Lobby2ManagerScript : MonoBehaviour {
 				element.SetStatus (status);	
 				element.transform.SetParent(RoomsListPanel.transform);
 				
-				element.transform.localScale = new Vector3(1,1,1);
+				element.transform.localScale = Vector3.one;
 				// z is reset to 0 so the row lies in the panel's plane after it is parented.
 				element.transform.localPosition = new Vector3(element.transform.localPosition.x,element.transform.localPosition.y,0);
 			}
