@@ -87,25 +87,25 @@ public class NetworkManagerGrassLand : MonoBehaviour
         {
             // The prefab name must match a prefab under a Resources folder for
             // PhotonNetwork.Instantiate to find it; group 0 is the default.
-            PhotonNetwork.Instantiate(PlayerPrefabName, new Vector3(SpawnPoint1.position.x, SpawnPoint1.position.y, SpawnPoint1.position.z), SpawnPoint1.rotation, 0);
+            PhotonNetwork.Instantiate(PlayerPrefabName, SpawnPoint1.position, SpawnPoint1.rotation, 0);
             Debug.Log("Car Instantiate at Spawn Point 1");
         }
 
         else if (SpawnPoint2_Occupied == false)
         {
-            PhotonNetwork.Instantiate(PlayerPrefabName, new Vector3(SpawnPoint2.position.x, SpawnPoint2.position.y, SpawnPoint2.position.z), SpawnPoint2.rotation, 0);
+            PhotonNetwork.Instantiate(PlayerPrefabName, SpawnPoint2.position, SpawnPoint2.rotation, 0);
             Debug.Log("Car Instantiate at Spawn Point 2");
         }
 
        else if (SpawnPoint3_Occupied == false)
         {
-            PhotonNetwork.Instantiate(PlayerPrefabName, new Vector3(SpawnPoint3.position.x, SpawnPoint3.position.y, SpawnPoint3.position.z), SpawnPoint3.rotation, 0);
+            PhotonNetwork.Instantiate(PlayerPrefabName, SpawnPoint3.position, SpawnPoint3.rotation, 0);
             Debug.Log("Car Instantiate at Spawn Point 3");
         }
 
        else if (SpawnPoint4_Occupied == false)
         {
-            PhotonNetwork.Instantiate(PlayerPrefabName, new Vector3(SpawnPoint4.position.x, SpawnPoint4.position.y, SpawnPoint4.position.z), SpawnPoint4.rotation, 0);
+            PhotonNetwork.Instantiate(PlayerPrefabName, SpawnPoint4.position, SpawnPoint4.rotation, 0);
             Debug.Log("Car Instantiate at Spawn Point 4");
         }
        
