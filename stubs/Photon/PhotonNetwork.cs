@@ -75,11 +75,6 @@ public static class PhotonNetwork
         if (connected) Callback("OnJoinedLobby");
     }
 
-    public static void CreateRoom(string roomName)
-    {
-        CreateRoom(roomName, new RoomOptions(), TypedLobby.Default);
-    }
-
     public static void CreateRoom(string roomName, RoomOptions options, TypedLobby lobby)
     {
         if (!connected) return;
